@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+using MorseRx;
+using Lydkort;
+using Microsoft.DirectX.DirectSound;
+
+namespace CwRx
+{
+/// <summary>
+/// Handlers get only the event arguments, without a sender.
+/// </summary>
+public delegate void ChangedEventHandler (EventArgs e);
+public delegate void NytekstEventHandler (EventArgs e1);
+}
