@@ -9,7 +9,7 @@ namespace CwRx
 	/// </summary>
 	public class FormModtagetTekst : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.TextBox textBoxTekst;
+		protected System.Windows.Forms.TextBox textBoxTekst;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -78,10 +78,18 @@ namespace CwRx
 
 		private void doc_Nytekst(EventArgs e)
 		{
-			textBoxTekst.AppendText(doc.ModtagetTekst);
+			VisTekst(doc.ModtagetTekst);
 		}
 
-		private void FormCwRx_sletTekst(EventArgs e)
+		/// <summary>
+		/// Virtual, so a subclass can show the new text its own way.
+		/// </summary>
+		protected virtual void VisTekst(string tekst)
+		{
+			textBoxTekst.AppendText(tekst);
+		}
+
+		protected virtual void FormCwRx_sletTekst(EventArgs e)
 		{
 			textBoxTekst.Clear();
 		}

@@ -1,7 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Text;
-using System.Windows.Forms;
 using MorseRx;
 
 namespace CwRx
@@ -9,14 +7,8 @@ namespace CwRx
 	/// <summary>
 	/// Viser den modtagne tekst, hvor hvert færdigt ord står som sin oversættelse, hvis det har en.
 	/// </summary>
-	public class FormOversatTekst : System.Windows.Forms.Form
+	public class FormOversatTekst : FormModtagetTekst
 	{
-		private System.Windows.Forms.TextBox textBoxTekst;
-		/// <summary>
-		/// Required designer variable.
-		/// </summary>
-		private System.ComponentModel.Container components = null;
-		private CwRxDoc doc = CwRxDoc.Instance();
 		private StringBuilder oversatTekst = new StringBuilder();
 		// Ordet er færdigt først når et mellemrum eller linjeskift kommer.
 		private StringBuilder ufærdigtOrd = new StringBuilder();
@@ -27,23 +19,6 @@ namespace CwRx
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			doc.Nytekst += new NytekstEventHandler(doc_Nytekst);
-			FormCwRx.sletTekst += new FormCwRx.SletTekstEventHandler(FormCwRx_sletTekst);
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
@@ -53,37 +28,22 @@ namespace CwRx
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.textBoxTekst = new System.Windows.Forms.TextBox();
 			this.SuspendLayout();
-			// 
-			// textBoxTekst
-			// 
-			this.textBoxTekst.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.textBoxTekst.Location = new System.Drawing.Point(0, 0);
-			this.textBoxTekst.Multiline = true;
-			this.textBoxTekst.Name = "textBoxTekst";
-			this.textBoxTekst.ReadOnly = true;
-			this.textBoxTekst.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-			this.textBoxTekst.Size = new System.Drawing.Size(392, 126);
-			this.textBoxTekst.TabIndex = 0;
-			this.textBoxTekst.Text = "";
 			// 
 			// FormOversatTekst
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(392, 126);
-			this.Controls.Add(this.textBoxTekst);
 			this.Name = "FormOversatTekst";
-			this.ShowInTaskbar = false;
 			this.Text = "Oversat tekst";
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void doc_Nytekst(EventArgs e)
+		protected override void VisTekst(string tekst)
 		{
-			foreach (char tegn in doc.ModtagetTekst)
+			foreach (char tegn in tekst)
 			{
 				if (tegn == ' ' || tegn == '\n')
 				{
@@ -102,11 +62,11 @@ namespace CwRx
 			textBoxTekst.ScrollToCaret();
 		}
 
-		private void FormCwRx_sletTekst(EventArgs e)
+		protected override void FormCwRx_sletTekst(EventArgs e)
 		{
 			oversatTekst.Length = 0;
 			ufærdigtOrd.Length = 0;
-			textBoxTekst.Clear();
+			base.FormCwRx_sletTekst(e);
 		}
 	}
 }

@@ -8,7 +8,8 @@ namespace Lydkort
 	/// <summary>
 	/// Optager lyd fra lydkortet over DirectSound: 16 bit mono PCM ved dokumentets SampleRate. Et
 	/// capture-buffer holder NumberOfNotifications lige store dele, og hver del der fyldes rejser
-	/// NyBuffer én gang, på den tråd der kaldte Start.
+	/// NyBuffer én gang, på den tråd der kaldte Start, når den har en SynchronizationContext som
+	/// Windows Forms' tråd har. Så ændres dokumentets kø aldrig midt i en Paint.
 	/// </summary>
 	public class SoundIn
 	{
