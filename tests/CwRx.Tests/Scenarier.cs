@@ -38,6 +38,23 @@ namespace CwRx.Tests
 				yield return null;
 		}
 
+		/// <summary>
+		/// Waits until a dialog of type T shows; Vindue&lt;T&gt;() then returns it.
+		/// </summary>
+		private static IEnumerable VentPåDialog<T>() where T : Form
+		{
+			return Vent(() => Vindue<T>() != null && Vindue<T>().Visible);
+		}
+
+		/// <summary>
+		/// The word/translation pairs in the Oversættelser dialog's list, sorted.
+		/// </summary>
+		private static string Par(ListView liste)
+		{
+			return string.Join(";", liste.Items.Cast<ListViewItem>()
+				.Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).OrderBy(par => par));
+		}
+
 		private static IEnumerable Pause(int ticks)
 		{
 			for (int i = 0; i < ticks; i++)
@@ -114,9 +131,9 @@ namespace CwRx.Tests
 			foreach (object t in VentPåHovedvinduet())
 				yield return t;
 			Klik("Hjælp", "Om CwRx...");
-			Libraries.Forms.FormAbout om = null;
-			foreach (object t in Vent(() => (om = Vindue<Libraries.Forms.FormAbout>()) != null && om.Visible))
+			foreach (object t in VentPåDialog<Libraries.Forms.FormAbout>())
 				yield return t;
+			Libraries.Forms.FormAbout om = Vindue<Libraries.Forms.FormAbout>();
 			string version = typeof(FormCwRx).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion;
 			Assert.Equal("Om CwRx", om.Text);
 			Assert.Equal("Version " + version, Kontrol<Label>(om, "labelVersion").Text);
@@ -138,15 +155,13 @@ namespace CwRx.Tests
 			foreach (object t in VentPåHovedvinduet())
 				yield return t;
 			Klik("Funktioner", "Oversættelser...");
-			FormOversættelser dialog = null;
-			foreach (object t in Vent(() => (dialog = Vindue<FormOversættelser>()) != null && dialog.Visible))
+			foreach (object t in VentPåDialog<FormOversættelser>())
 				yield return t;
+			FormOversættelser dialog = Vindue<FormOversættelser>();
 			ListView liste = Kontrol<ListView>(dialog, "listViewOversættelser");
 			TextBox ord = Kontrol<TextBox>(dialog, "textBoxOrd");
 			TextBox oversættelse = Kontrol<TextBox>(dialog, "textBoxOversættelse");
-			Func<string> indhold = () => string.Join(";", liste.Items.Cast<ListViewItem>()
-				.Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).OrderBy(s => s));
-			Assert.Equal("73=Hilsen;QSL=Kvittering", indhold());
+			Assert.Equal("73=Hilsen;QSL=Kvittering", Par(liste));
 
 			ord.Text = "QTH";
 			Kontrol<Button>(dialog, "buttonOpret").PerformClick();
@@ -159,7 +174,7 @@ namespace CwRx.Tests
 			Kontrol<Button>(dialog, "buttonRet").PerformClick();
 			liste.Items.Cast<ListViewItem>().Single(i => i.Text == "73").Selected = true;
 			Kontrol<Button>(dialog, "buttonSlet").PerformClick();
-			Assert.Equal("QSL=Kort;QTH=Location", indhold());
+			Assert.Equal("QSL=Kort;QTH=Location", Par(liste));
 			Kontrol<Button>(dialog, "buttonLuk").PerformClick();
 			yield return null;
 
@@ -174,12 +189,10 @@ namespace CwRx.Tests
 			foreach (object t in VentPåHovedvinduet())
 				yield return t;
 			Klik("Funktioner", "Oversættelser...");
-			FormOversættelser dialog = null;
-			foreach (object t in Vent(() => (dialog = Vindue<FormOversættelser>()) != null && dialog.Visible))
+			foreach (object t in VentPåDialog<FormOversættelser>())
 				yield return t;
-			string [] ord = Kontrol<ListView>(dialog, "listViewOversættelser").Items.Cast<ListViewItem>()
-				.Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).OrderBy(s => s).ToArray();
-			Assert.Equal(new[] { "QSL=Kort", "QTH=Location" }, ord);
+			FormOversættelser dialog = Vindue<FormOversættelser>();
+			Assert.Equal("QSL=Kort;QTH=Location", Par(Kontrol<ListView>(dialog, "listViewOversættelser")));
 			dialog.Close();
 			yield return null;
 			Klik("Filer", "Afslut");
@@ -286,9 +299,9 @@ namespace CwRx.Tests
 			foreach (bool ok in new[] { true, false })
 			{
 				Klik("Funktioner", "Indstillinger...");
-				FormIndstillinger dialog = null;
-				foreach (object t in Vent(() => (dialog = Vindue<FormIndstillinger>()) != null && dialog.Visible))
+				foreach (object t in VentPåDialog<FormIndstillinger>())
 					yield return t;
+				FormIndstillinger dialog = Vindue<FormIndstillinger>();
 				NumericUpDown sekunder = Kontrol<NumericUpDown>(dialog, "numericSekunder");
 				Assert.Equal(ok ? 10 : 5, sekunder.Value);
 				sekunder.Value = ok ? 5 : 7;
