@@ -76,12 +76,12 @@ namespace MorseRx
 			cwTegn.Add(".-.-.-", ".");
 			cwTegn.Add("--..--", ",");
 			cwTegn.Add("..--..", "?");
-			cwTegn.Add("-.--.-", "+");
+			cwTegn.Add("-.--.-", ")");
 			cwTegn.Add(".-..-.", "\"");
 			cwTegn.Add("..--.-", "_");
 			cwTegn.Add(".--.-.", "@");
 			cwTegn.Add("---...", ":");
-			cwTegn.Add("-..-.", "=");
+			cwTegn.Add("-..-.", "/");
 			cwTegn.Add(".----.", "'");
 			cwTegn.Add("-.-.-.", ";");
 			cwTegn.Add("...-..-", "$");

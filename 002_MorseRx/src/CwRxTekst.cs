@@ -24,7 +24,11 @@ namespace MorseRx
 		/// </summary>
 		private CwRxTekst()
 		{
+			// Only an instance whose file was read saves at its end, so a file that can't be read
+			// is left as it is.
+			GC.SuppressFinalize(this);
 			Deserialize();
+			GC.ReRegisterForFinalize(this);
 		}
 
 		/// <summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Lydkort;
 using MorseRx;
 using Xunit;
@@ -117,6 +118,29 @@ namespace CwRx.Tests
 		public void TegnTilBogstavOversætterPrikkerOgStreger()
 		{
 			Assert.Equal("A", new CwRxTegn().TegnTilBogstav(".-"));
+			Assert.Equal("/", new CwRxTegn().TegnTilBogstav("-..-."));
+			Assert.Equal(")", new CwRxTegn().TegnTilBogstav("-.--.-"));
+		}
+
+		/// <summary>
+		/// The warning that the file can't be read is closed as a user closes it.
+		/// </summary>
+		[Fact]
+		public void UlæseligOversættelsesfilBliverSomDenEr()
+		{
+			string fil = Application.StartupPath + @"\CwOversættelser.dat";
+			byte [] indhold = Encoding.ASCII.GetBytes("ingen tabel");
+			File.WriteAllBytes(fil, indhold);
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+			{
+				timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); };
+				timer.Start();
+				Assert.ThrowsAny<Exception>(() => CwRxTekst.Instance());
+			}
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.Equal(indhold, File.ReadAllBytes(fil));
+			File.Delete(fil);
 		}
 
 		[Fact]

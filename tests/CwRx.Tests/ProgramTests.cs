@@ -65,6 +65,12 @@ namespace CwRx.Tests
 		}
 
 		[Fact]
+		public void LinjerneFølgerMusen()
+		{
+			Scenarie.Kør("Linjer");
+		}
+
+		[Fact]
 		public void IndstillingerGemmerKunVedOK()
 		{
 			Scenarie.Kør("Indstillinger");

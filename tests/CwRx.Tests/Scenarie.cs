@@ -149,6 +149,15 @@ namespace CwRx.Tests
 		}
 
 		/// <summary>
+		/// Presses the left mouse button at y in the control, as the system reports it.
+		/// </summary>
+		public static void Tryk(Control kontrol, int y)
+		{
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(kontrol, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, y, 0) });
+		}
+
+		/// <summary>
 		/// The program's translation file, named as CwRxTekst names it.
 		/// </summary>
 		public static string Datafil

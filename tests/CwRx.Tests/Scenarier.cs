@@ -98,6 +98,14 @@ namespace CwRx.Tests
 				Assert.True(Barn(titler[i]).Visible);
 				Assert.True(Menu("Vis", punkter[i]).Checked);
 			}
+			// A window closed with its close box is hidden, and Vis shows it again.
+			Barn("Lydkort").Close();
+			yield return null;
+			Morse.Aflever(new short[CwRxDoc.Instance().SampleRate / 10]);
+			Assert.False(Menu("Vis", "Lydkort").Checked);
+			Klik("Vis", "Lydkort");
+			yield return null;
+			Assert.True(Barn("Lydkort").Visible);
 			Hoved.Close();
 		}
 
@@ -288,6 +296,28 @@ namespace CwRx.Tests
 			yield return null;
 			Assert.Equal("", modtaget.Text);
 			Assert.Equal("", oversat.Text);
+			Klik("Filer", "Afslut");
+		}
+
+		/// <summary>
+		/// The line is pressed on itself in Lydkort, and put high in the picture in Filter, where it
+		/// stays and gives a high sluggishness, as the slider does.
+		/// </summary>
+		public static IEnumerable Linjer()
+		{
+			GemOversættelser(new Hashtable());
+			foreach (object t in VentPåHovedvinduet())
+				yield return t;
+			Label linje = Kontrol<Label>(Barn("Lydkort"), "labelLinie");
+			int top = linje.Top;
+			Tryk(linje, 0);
+			Assert.Equal(top, linje.Top);
+
+			Form filter = Barn("Filter");
+			int y = Kontrol<PictureBox>(filter, "picLydkort").ClientSize.Height / 4;
+			Tryk(Kontrol<PictureBox>(filter, "picLydkort"), y);
+			Assert.InRange(Kontrol<Label>(filter, "labelLinie").Top, y - 2, y + 2);
+			Assert.True(CwRxDoc.Instance().TraeghedValue > CwRxDoc.Instance().TraeghedMax / 2);
 			Klik("Filer", "Afslut");
 		}
 

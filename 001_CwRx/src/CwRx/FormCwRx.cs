@@ -364,6 +364,8 @@ namespace CwRx
 			VisFormFilter();
 			VisFormLydkort();
 			VisFormPulser();
+			foreach (Form barn in this.MdiChildren)
+				barn.FormClosing += new FormClosingEventHandler(barn_FormClosing);
 			// Runs after all child windows are shown, because the layout places only windows whose
 			// Visible is true.
 			menuVindueStandard_Click(this, System.EventArgs.Empty);
@@ -402,6 +404,22 @@ namespace CwRx
 		{
 			frmOversatTekst.Show();
 			mnuVisOversatTekst.Checked = true;
+		}
+		/// <summary>
+		/// A child window's close box hides it, as the view menu does, so that the same window can
+		/// be shown again. When the main window closes, the children close with it.
+		/// </summary>
+		private void barn_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			if (e.CloseReason != CloseReason.UserClosing)
+				return;
+			e.Cancel = true;
+			((Form)sender).Hide();
+			mnuVisLydkort.Checked		= frmLydkort.Visible;
+			mnuVisFilter.Checked		= frmFilter.Visible;
+			mnuVisPulser.Checked		= frmPulser.Visible;
+			mnuVisModtagetTekst.Checked	= frmModtagetTekst.Visible;
+			mnuVisOversatTekst.Checked	= frmOversatTekst.Visible;
 		}
 		#endregion
 
@@ -587,7 +605,7 @@ namespace CwRx
 			{
 				frmModtagetTekst.Top	= top;
 				frmModtagetTekst.Left	= 0;
-				frmModtagetTekst.Width	= this.Width;
+				frmModtagetTekst.Width	= this.ClientSize.Width;
 				// Splits the height left below the fixed windows in two, after taking off the
 				// status bar and 13 more pixels. Example: client height 700, top 400, status bar
 				// 24 gives (700 - 437) / 2 = 131.
@@ -598,7 +616,7 @@ namespace CwRx
 			{
 				frmOversatTekst.Top		= top;
 				frmOversatTekst.Left	= 0;
-				frmOversatTekst.Width	= this.Width;
+				frmOversatTekst.Width	= this.ClientSize.Width;
 				// Takes all of the remaining height, so this window fills the space the
 				// received-text window leaves.
 				frmOversatTekst.Height	= (this.ClientRectangle.Height - (top + statusBar1.Height + 13));

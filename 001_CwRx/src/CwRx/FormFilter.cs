@@ -83,8 +83,13 @@ namespace CwRx
 		#endregion
 
 		/// <summary>
-		/// The base Load handler stays attached and runs before this one.
+		/// Replaces the base Load handler, which would set the sound card's level and sensitivity
+		/// from this form's line and slider.
 		/// </summary>
+		protected override void FormLydkort_Load(object sender, System.EventArgs e)
+		{
+		}
+
 		private void FormFilter_Load(object sender, System.EventArgs e)
 		{
 			doc.TraeghedValue = trackBar1.Value;	
@@ -127,16 +132,20 @@ namespace CwRx
 			int tykkelse =1;
 			int hojde = doc.TraeghedMax/4;
 			int kalde = 1;
-			// Each bar is drawn one pass late, from the previous point's Y and index. A non-zero Y
-			// gets a bar of height TraeghedMax/4.
+			// Each point with a non-zero Y gets a bar of height TraeghedMax/4 at its own index.
 			for (int n=0;n<tegn.Length;n++)
 			{
-				if (last != 0)
-					g.FillRectangle(blackBrush,kalde,-hojde,tykkelse,hojde);
 				last = tegn[n].Y;
 				tykkelse = 1;
 				kalde = n;
+				if (last != 0)
+					g.FillRectangle(blackBrush,kalde,-hojde,tykkelse,hojde);
 			}
+			greenPen.Dispose();
+			blackPen.Dispose();
+			whiteBrush.Dispose();
+			redBrush.Dispose();
+			blackBrush.Dispose();
 			g.Dispose();
 			signal = null;
 			tegn = null;
@@ -149,11 +158,12 @@ namespace CwRx
 		}
 		private void setTraeghedLevel()
 		{
-			// Fraction of the height above the line, times TraeghedMax. At Top 60 of 120 with
-			// TraeghedMax 50 this gives 25.
+			// Fraction of the height above the line, times TraeghedMax. At Top 30 of 120 with
+			// TraeghedMax 50 this gives 12.5, and the value stored is the part below, 50 - 12 = 38,
+			// as the slider and ValueChanged have it.
 			float fejl = (float) labelLinie.Top / (float) picLydkort.ClientSize.Height;
 			fejl	= doc.TraeghedMax * fejl;
-			doc.TraeghedValue = (int) fejl;
+			doc.TraeghedValue = doc.TraeghedMax - (int) fejl;
 			// Setting Value outside Minimum to Maximum throws, so out-of-range results leave the
 			// slider alone.
 			if (fejl >= trackBar1.Minimum && fejl < trackBar1.Maximum)

@@ -43,6 +43,7 @@ namespace CwRx
 				{
 					components.Dispose();
 				}
+				doc.Changed -= new ChangedEventHandler(doc_Changed);
 			}
 			base.Dispose( disposing );
 		}
@@ -188,9 +189,13 @@ namespace CwRx
 			labelLinieTop(e);
 		}
 
+		/// <summary>
+		/// The label reports the mouse relative to itself, so its Top is added to give the
+		/// position in the picture, which sits at the top of the form.
+		/// </summary>
 		private void labelLinie_MouseDown(object sender, MouseEventArgs e)
 		{
-			labelLinieTop(e);
+			labelLinieTop(new MouseEventArgs(e.Button, e.Clicks, e.X, labelLinie.Top + e.Y, e.Delta));
 		}
 
 		private void labelLinie_MouseMove(object sender, MouseEventArgs e)
@@ -198,7 +203,7 @@ namespace CwRx
 			switch (e.Button) 
 			{
 				case MouseButtons.Left ://venstre musknap nedtrykket
-					labelLinieTop(e);
+					labelLinieTop(new MouseEventArgs(e.Button, e.Clicks, e.X, labelLinie.Top + e.Y, e.Delta));
 					break;
 				case MouseButtons.None:
 					break;
@@ -238,7 +243,11 @@ namespace CwRx
 		{
 			set {label1.Text = value;}
 		}
-		private void FormLydkort_Load(object sender, System.EventArgs e)
+		/// <summary>
+		/// Virtual, so that a subclass's line and slider don't set the sound card's level and
+		/// sensitivity.
+		/// </summary>
+		protected virtual void FormLydkort_Load(object sender, System.EventArgs e)
 		{
 			// Pushes the starting line position and slider value to the document before any user
 			// input.
@@ -280,6 +289,10 @@ namespace CwRx
 			g.DrawLine(bluePen,0,2,vektor.Length,2);
 			g.DrawLines(redPen,vektor);			
 			g.DrawLines(bluePen,on);			
+			redPen.Dispose();
+			bluePen.Dispose();
+			whiteBrush.Dispose();
+			blueBrush.Dispose();
 			g.Dispose();
 			vektor = null;
 			on = null;

@@ -37,6 +37,8 @@ namespace CwRx
 				{
 					components.Dispose();
 				}
+				doc.Nytekst -= new NytekstEventHandler(doc_Nytekst);
+				FormCwRx.sletTekst -= new FormCwRx.SletTekstEventHandler(FormCwRx_sletTekst);
 			}
 			base.Dispose( disposing );
 		}

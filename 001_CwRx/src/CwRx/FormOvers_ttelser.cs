@@ -283,7 +283,9 @@ public class FormOversættelser : System.Windows.Forms.Form
         {
             string[] lvItem = new string[] { textBoxOrd.Text, textBoxOversættelse.Text };
             ListViewItem item = new ListViewItem(lvItem);
-            if (!listViewOversættelser.Items.Contains(item))
+            // A word already in the list is not added again. The search throws on an empty list.
+            if (listViewOversættelser.Items.Count == 0 ||
+                listViewOversættelser.FindItemWithText(textBoxOrd.Text, false, 0, false) == null)
             {
                 listViewOversættelser.Items.Add(item);
                 textBoxOrd.Text = "";

@@ -45,6 +45,7 @@ public class FormPulser : System.Windows.Forms.Form
             {
                 components.Dispose();
             }
+            doc.Changed -= new ChangedEventHandler(this.CwRxDoc_Changed);
         }
         base.Dispose( disposing );
     }
@@ -128,6 +129,8 @@ public class FormPulser : System.Windows.Forms.Form
                 n = n + (int)pen_pa.Width;
             }
         }
+        pen_pb.Dispose();
+        pen_pa.Dispose();
     }
 
     private void FormPulser_Load(object sender, System.EventArgs e)
