@@ -1,8 +1,4 @@
 using System;
-using System.Windows.Forms;
-using MorseRx;
-using Lydkort;
-using Microsoft.DirectX.DirectSound;
 
 namespace CwRx
 {
@@ -10,5 +6,5 @@ namespace CwRx
 /// Handlers get only the event arguments, without a sender.
 /// </summary>
 public delegate void ChangedEventHandler (EventArgs e);
-public delegate void NytekstEventHandler (EventArgs e1);
+public delegate void NytekstEventHandler (EventArgs e);
 }
