@@ -540,7 +540,7 @@ namespace CwRx
 		/// Fills the queue with fixed lengths (dot 10, dash 30, word gap 70) and decodes it. The
 		/// first triple gives tempo 15.
 		/// </summary>
-		public void TestDektektQueue()
+		public void TestDetekterQueue()
 		{
 			cwRxBuffer.Clear();
 			CwRxTegnElement nyt_element;

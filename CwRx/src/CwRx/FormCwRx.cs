@@ -254,7 +254,7 @@ namespace CwRx
 			// 
 			this.menuItemTestQueue.Index = 4;
 			this.menuItemTestQueue.Text = "Test detektering queue";
-			this.menuItemTestQueue.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItemTestQueue.Click += new System.EventHandler(this.menuItemTestQueue_Click);
 			// 
 			// menuVindue
 			// 
@@ -644,9 +644,9 @@ namespace CwRx
 				sletTekst(e);
 		}
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuItemTestQueue_Click(object sender, System.EventArgs e)
 		{
-			doc.TestDektektQueue();
+			doc.TestDetekterQueue();
 		}
 
 		/// <summary>

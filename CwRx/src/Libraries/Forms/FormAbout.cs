@@ -70,7 +70,7 @@ namespace Libraries.Forms
 			this.labelVersion.Size = new System.Drawing.Size(208, 16);
 			this.labelVersion.TabIndex = 1;
 			this.labelVersion.Text = "labelVersion: $AppVersion";
-			this.labelVersion.Click += new System.EventHandler(this.label1_Click);
+			this.labelVersion.Click += new System.EventHandler(this.labelVersion_Click);
 			// 
 			// FormAbout
 			// 
@@ -99,7 +99,7 @@ namespace Libraries.Forms
 			labelVersion.Text = "Version " + Application.ProductVersion.ToString();
 		}
 
-		private void label1_Click(object sender, System.EventArgs e)
+		private void labelVersion_Click(object sender, System.EventArgs e)
 		{
 		
 		}
