@@ -15,11 +15,9 @@ namespace MorseRx
 		/// </summary>
 		public string TegnTilBogstav(string tegn)
 		{
-			string	s;
 			// Throws NullReferenceException when the sequence is not in the table, so callers must
 			// only pass complete, known dot-dash strings.
-			s = cwTegn[tegn].ToString();
-		return s;
+			return cwTegn[tegn].ToString();
 		}
 
 		/// <summary>

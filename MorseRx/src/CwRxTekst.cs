@@ -87,10 +87,9 @@ namespace MorseRx
 		/// </summary>
 		public void Deserialize()
 		{
-			string sFilnavn = this.sFilnavn;
 			if(File.Exists(sFilnavn) == false)
 			{
-				MessageBox.Show("Filen " + this.sFilnavn + " findes ikke. Opret tekster ved hjælp af dialogen Oversættelser", "Cw oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show("Filen " + sFilnavn + " findes ikke. Opret tekster ved hjælp af dialogen Oversættelser", "Cw oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 

@@ -195,7 +195,6 @@ namespace CwRx
 			// previous text is left in place.
 			if (tempo == 0)
 				return;
-			IEnumerator e = cwRxBuffer.GetEnumerator();
 			while (--n >= 0)
 			{
 				CwRxTegnElement element = (CwRxTegnElement)cwRxBuffer.Dequeue();
@@ -219,7 +218,7 @@ namespace CwRx
 					if (element.ErStregPause(tempo) & (værdi > 0))
 					{
 						// Subtract one because value 1 (E) is stored at index 0.
-						oversat_tegn.Append(MorseTegn((int)(værdi - 1)));
+						oversat_tegn.Append(MorseTegn(værdi - 1));
 						værdi = 0;
 					}
 					if (element.ErMellemrum(tempo))

@@ -113,7 +113,7 @@ namespace CwRx
 			int w = signal.Length * doc.AntalKaldPrBuffer * doc.AntalVisteSekunder;
 			float scaleW, scaleH;
 			// Height covers 1.2 times TraeghedMax, leaving room above the largest value.
-			float hFactor = (float) 1.2;
+			float hFactor = 1.2f;
 			scaleW = (float) picLydkort.Width / w;
 			scaleH = (float) picLydkort.Height / (doc.TraeghedMax*hFactor);
 			g.ScaleTransform(scaleW,scaleH);
@@ -121,30 +121,21 @@ namespace CwRx
 			// Origin moves to the bottom edge. The cleared slot spans y from -max to 0.
 			g.TranslateTransform(0f,max);
 			Pen greenPen = new Pen(Color.Green,1f);
-			Pen blackPen = new Pen(Color.Black,1f);
 			SolidBrush whiteBrush = new SolidBrush(Color.WhiteSmoke);
-			SolidBrush redBrush = new SolidBrush(Color.Red);
 			SolidBrush blackBrush = new SolidBrush(Color.Black);
 			g.TranslateTransform(signal.Length * doc.AktueltBufferNummer,0);
 			g.FillRectangle(whiteBrush,0,-max,signal.Length,max);
 			g.DrawLines(greenPen,signal);	
-			int last = tegn[0].Y;
 			int tykkelse =1;
 			int hojde = doc.TraeghedMax/4;
-			int kalde = 1;
 			// Each point with a non-zero Y gets a bar of height TraeghedMax/4 at its own index.
 			for (int n=0;n<tegn.Length;n++)
 			{
-				last = tegn[n].Y;
-				tykkelse = 1;
-				kalde = n;
-				if (last != 0)
-					g.FillRectangle(blackBrush,kalde,-hojde,tykkelse,hojde);
+				if (tegn[n].Y != 0)
+					g.FillRectangle(blackBrush,n,-hojde,tykkelse,hojde);
 			}
 			greenPen.Dispose();
-			blackPen.Dispose();
 			whiteBrush.Dispose();
-			redBrush.Dispose();
 			blackBrush.Dispose();
 			g.Dispose();
 			signal = null;
@@ -161,7 +152,7 @@ namespace CwRx
 			// Fraction of the height above the line, times TraeghedMax. At Top 30 of 120 with
 			// TraeghedMax 50 this gives 12.5, and the value stored is the part below, 50 - 12 = 38,
 			// as the slider and ValueChanged have it.
-			float fejl = (float) labelLinie.Top / (float) picLydkort.ClientSize.Height;
+			float fejl = (float) labelLinie.Top / picLydkort.ClientSize.Height;
 			fejl	= doc.TraeghedMax * fejl;
 			doc.TraeghedValue = doc.TraeghedMax - (int) fejl;
 			// Setting Value outside Minimum to Maximum throws, so out-of-range results leave the
@@ -177,7 +168,7 @@ namespace CwRx
 		{
 			// Top is Height times (1 - TraeghedValue / TraeghedMax). Half of TraeghedMax puts the
 			// line at half the height, and larger values put it higher.
-			labelLinie.Top = (int) (picLydkort.ClientSize.Height - picLydkort.ClientSize.Height / ((float)doc.TraeghedMax /(float)doc.TraeghedValue));
+			labelLinie.Top = (int) (picLydkort.ClientSize.Height - picLydkort.ClientSize.Height / ((float)doc.TraeghedMax / doc.TraeghedValue));
 		}
 
 		private void trackBar1_Scroll_1(object sender, System.EventArgs e)

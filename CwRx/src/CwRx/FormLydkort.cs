@@ -282,7 +282,6 @@ namespace CwRx
 			Pen redPen = new Pen(Color.Red,1f);
 			Pen bluePen = new Pen(Color.Blue,3f);
 			SolidBrush whiteBrush = new SolidBrush(Color.WhiteSmoke);
-			SolidBrush blueBrush = new SolidBrush(Color.Blue);
 			g.TranslateTransform(vektor.Length * doc.AktueltBufferNummer ,0);
 			// Clears just this slot, at full height, before drawing.
 			g.FillRectangle(whiteBrush,0,-mid,vektor.Length,max);
@@ -292,7 +291,6 @@ namespace CwRx
 			redPen.Dispose();
 			bluePen.Dispose();
 			whiteBrush.Dispose();
-			blueBrush.Dispose();
 			g.Dispose();
 			vektor = null;
 			on = null;
