@@ -69,9 +69,9 @@ namespace MorseRx
 				//Serialiser
 				formatter.Serialize(fs, this.cwRxTekst);
 			}
-			catch(SerializationException dim)
+			catch(SerializationException ex)
 			{
-				MessageBox.Show("Kunne ikke oprette filen " + sFilnavn + " fordi: " + dim.Message, "CW oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show("Kunne ikke oprette filen " + sFilnavn + " fordi: " + ex.Message, "CW oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				// The file has already been truncated by FileMode.Create, so a failed write leaves
 				// it empty.
 				throw;
@@ -107,9 +107,9 @@ namespace MorseRx
 				this.cwRxTekst = (Hashtable) formatter.Deserialize(fs);
 
 			}
-			catch(SerializationException dim)
+			catch(SerializationException ex)
 			{
-				MessageBox.Show("Kunne ikke læse filen " + sFilnavn + " fordi: " + dim.Message, "CW oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show("Kunne ikke læse filen " + sFilnavn + " fordi: " + ex.Message, "CW oversættelser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				// Rethrowing here propagates out of the private constructor, so Instance() fails
 				// and leaves instance null.
 				throw;
